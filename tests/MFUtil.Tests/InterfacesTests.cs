@@ -13,6 +13,7 @@ namespace MFUtil.Tests
     {
         // A slot out of place sends every later call on Windows to the wrong method.
         [Theory]
+        [InlineData(typeof(IMFAttributes))]
         [InlineData(typeof(IMFSample))]
         [InlineData(typeof(IMFPresentationDescriptor))]
         public void FirstSlotsAreThoseOfIMFAttributes(Type type)
@@ -20,6 +21,9 @@ namespace MFUtil.Tests
             string[] attributeSlots = Slots(typeof(IMFAttributes));
             Assert.Equal(30, attributeSlots.Length);
             Assert.Equal(attributeSlots, Slots(type).Take(attributeSlots.Length));
+
+            ParameterInfo[] getBlob = type.GetMethod("GetBlob").GetParameters();
+            Assert.Equal("cbBufSize", getBlob[getBlob[1].GetCustomAttribute<MarshalAsAttribute>().SizeParamIndex].Name);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace MFUtil.MediaFoundation.Com.Interfaces
         void GetBlobSize([In()] [MarshalAs(UnmanagedType.LPStruct)] System.Guid guidKey, out uint pcbBlobSize);
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
-        void GetBlob([In()] [MarshalAs(UnmanagedType.LPStruct)] System.Guid guidKey, [Out()] [MarshalAs(UnmanagedType.LPArray, SizeConst=0, SizeParamIndex=0)] byte[] pBuf, uint cbBufSize, out uint pcbBlobSize);
+        void GetBlob([In()] [MarshalAs(UnmanagedType.LPStruct)] System.Guid guidKey, [Out()] [MarshalAs(UnmanagedType.LPArray, SizeConst=0, SizeParamIndex=2)] byte[] pBuf, uint cbBufSize, out uint pcbBlobSize);
         
         [MethodImplAttribute(MethodImplOptions.InternalCall)]
         void GetAllocatedBlob([In()] [MarshalAs(UnmanagedType.LPStruct)] System.Guid guidKey, [Out()] System.IntPtr ppBuf, out uint pcbSize);
