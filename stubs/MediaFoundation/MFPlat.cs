@@ -83,7 +83,7 @@ namespace MFUtil.Stubs
                 case "GetBufferByIndex": args[1] = buffers[Index(args[0], buffers.Count)]; break;
                 case "GetTotalLength": args[0] = TotalLength(); break;
                 case "ConvertToContiguousBuffer":
-                    var whole = (MFObject)(object)MFPlat.CreateMemoryBuffer(TotalLength());
+                    var whole = (MFObject)MFPlat.CreateMemoryBuffer(TotalLength());
                     foreach (var buffer in buffers)
                     {
                         Array.Copy(buffer.memory, 0, whole.memory, whole.length, buffer.length);
