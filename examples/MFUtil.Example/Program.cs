@@ -1,4 +1,4 @@
-// Runs MFUtil's three jobs on the Media Foundation stand-in in stubs/, as MFUtil's own code would on Windows:
+// Drives MFUtil's interfaces on the Media Foundation stand-in in stubs/, as MFUtil's own code would on Windows:
 // the read/write class factory makes a source reader for FILE, FILE's bytes go into a media sample, and a
 // presentation descriptor's stream selection is changed and cloned.
 using System;
